@@ -36,15 +36,14 @@ public class FPSCounter2 : MonoBehaviour {
 		{
 			float fps = accum/frames;
 			
-			// Shows height before width.
-			string format = System.String.Format("{0:F2} FPS " + Screen.height + "x" + Screen.width,fps);
+			string format = System.String.Format("{0:F2} FPS " + Screen.width + "x" + Screen.height,fps);
 			TextComp.text = format;
 			
-			if(fps < 30)
-				TextComp.color = Color.yellow;
+			if(fps < 10)
+				TextComp.color = Color.red;
 			else 
-                if(fps < 10)
-					TextComp.color = Color.red;
+                if(fps < 30)
+					TextComp.color = Color.yellow;
 				else
 					TextComp.color = Color.blue;
 

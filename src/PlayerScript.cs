@@ -194,6 +194,7 @@ public class PlayerScript : MonoBehaviour
         Physics.Raycast(transform.position + transform.up * 0.25f, -transform.up, out hit, 0.6f, layermask);
         if (Input.GetKeyDown(KeyCode.P))
         {
+            StartCoroutine(TakeSS());
         }
         if(Vector3.Distance(ScoreManager.instance.transform.position, transform.position) > 100 && !PlayedShips)
         {
@@ -211,12 +212,12 @@ public class PlayerScript : MonoBehaviour
             if (Input.GetButton("Fire1") && !shooting)
             {
                 shooting = true;
-                StartCoroutine(Shoot());
+                StartCoroutine("Shoot");
             }
             if (Input.GetAxis("FireTrig") < -0.1f && !shooting)
             {
                 shooting = true;
-                StartCoroutine(Shoot());
+                StartCoroutine("Shoot");
             }
         }
         // Overheat clears once heat drops below 10, so the gun stays locked from 99 down to 10.
@@ -228,14 +229,13 @@ public class PlayerScript : MonoBehaviour
                 part.enableEmission = false;
             }
         }
-        // Releasing both trigger and button, or leaving aim, stops the shooting loop;
-        // StopAllCoroutines also stops every other coroutine on this script.
+        // Releasing both trigger and button, or leaving aim, stops the shooting loop.
         if ((Input.GetAxis("FireTrig") > -0.1f && !Input.GetButton("Fire1")) || !CameraScript.instance.ExtraZoomed)
         {
             if (shooting)
             {
                 shooting = false;
-                StopAllCoroutines();
+                StopCoroutine("Shoot");
             }
         }
         if(Beacon != null)
@@ -279,8 +279,8 @@ public class PlayerScript : MonoBehaviour
             }
         }
         yield return new WaitForSeconds(0.25f);
-        // Restarts itself to loop until StopAllCoroutines in Update ends it.
-        StartCoroutine(Shoot());
+        // Restarts itself to loop until StopCoroutine in Update ends it.
+        StartCoroutine("Shoot");
     }
     IEnumerator WaitforLine()
     {

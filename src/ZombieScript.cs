@@ -59,6 +59,7 @@ public class ZombieScript : MonoBehaviour {
         graphics.transform.LookAt(graphics.transform.position + dir);
         // Lunge restarts itself, so this one call keeps the loop going for the object's lifetime.
         StartCoroutine(Lunge());
+        StartCoroutine(PlayRandomIdle());
 	}
     public void TakeDamage(int dmg) {
         Health -= dmg;

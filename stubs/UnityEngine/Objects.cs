@@ -111,6 +111,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Run(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => Engine.Run(this, (IEnumerator)Engine.Call(this, methodName, null), methodName);
+        public void StopCoroutine(string methodName) => Engine.Stop(this, methodName);
         public void StopAllCoroutines() => Engine.Stop(this, null);
     }
 
