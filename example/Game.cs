@@ -15,7 +15,7 @@ public static class Game
     }
 
     /// <summary>
-    /// "90 Vertical=1 Fire2" holds those axes and buttons for 90 frames; "click Panels ShowOptionsPanel"
+    /// "90 Vertical=1 Mouse_X=0.5 Fire2" holds those axes ("_" for a space) and buttons for 90 frames; "click Panels ShowOptionsPanel"
     /// sends a UI click or an animation event, with an optional argument, to the named active object.
     /// </summary>
     public static void Play(string step, System.Action afterFrame = null)
@@ -31,7 +31,7 @@ public static class Game
         }
         Dictionary<string, float> axes = new Dictionary<string, float>();
         foreach (string held in words.Skip(1).Where(w => w.Contains('=')))
-            axes[held.Split('=')[0]] = float.Parse(held.Split('=')[1], CultureInfo.InvariantCulture);
+            axes[held.Split('=')[0].Replace('_', ' ')] = float.Parse(held.Split('=')[1], CultureInfo.InvariantCulture);
         Input.Set(axes, words.Skip(1).Where(w => !w.Contains('=')));
         for (int i = 0; i < int.Parse(words[0]); i++)
         {

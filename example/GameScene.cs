@@ -121,11 +121,11 @@ public static class GameScene
         Add<IndicatorScript>(ship, i => i.IndicatorPrefab = indicator);
         GameObject dropOff = Place("DropOff", -5, "Finish");
         dropOff.transform.parent = ship.transform;
-        Add<SphereCollider>(dropOff, c => c.radius = 1);
+        Add<SphereCollider>(dropOff, c => { c.radius = 1.5f; c.center = new Vector3(0, 1, 0); });
         Add<BeaconAcceptPoint>(dropOff);
         GameObject hull = Place("Hull", 0, "GameController", 4);
         hull.transform.parent = ship.transform;
-        Add<SphereCollider>(hull, c => c.radius = 2);
+        Add<SphereCollider>(hull, c => { c.radius = 2; c.center = new Vector3(0, 1.5f, 0); });
         for (int i = 0; i < 3; i++)
         {
             GameObject seat = Make("P" + i, ship.transform, new Vector3(-3, 0, i - 1));
@@ -157,7 +157,7 @@ public static class GameScene
         }
 
         Mesh helmet1 = new Mesh { name = "Helmet1" }, helmet2 = new Mesh { name = "Helmet2" };
-        foreach ((float degrees, float side) in new[] { (35f, 0f), (38f, 5f), (41f, -5f) }) Zombie(degrees, side, helmet1, helmet2);
+        foreach ((float degrees, float side) in new[] { (35f, 14f), (38f, 17f), (41f, 14f) }) Zombie(degrees, side, helmet1, helmet2);
         Add<ZombieSpawn>(Place("ZombieSpawn1", 22, "Untagged", 9));
         Add<ZombieSpawn>(Place("ZombieSpawn2", 30, "Untagged", -9));
 

@@ -38,11 +38,11 @@ public static class Program
             ["Crew member"] = () => PlayerScript.instance.gameObject.name + ", seats left: " + string.Join(" ", new[] { "P0", "P1", "P2" }.Where(p => GameObject.Find(p) != null)),
             ["Carrying"] = () => PlayerScript.instance.Beacon == null ? "nothing" : PlayerScript.instance.Beacon.name,
             ["Zombies"] = () => Object.FindObjectsOfType<ZombieScript>().Count(z => z.target != null) + " awake of " + Object.FindObjectsOfType<ZombieScript>().Length,
-            ["Station hull"] = () => hull.shader.name + ", alpha " + hull.color.a.ToString("F1"),
+            ["Station hull"] = () => hull.shader.name + (hull.color.a >= 1 ? ", solid" : hull.color.a <= 0.1f ? ", faded to 0.1" : ", fading"),
             ["UI"] = () => hud.activeSelf ? "shown" : "hidden",
             ["Screenshots saved"] = () => "" + PlayerPrefs.GetInt("SS"),
             ["Cursor"] = () => Cursor.lockState + (Cursor.visible ? ", visible" : ", hidden"),
-            ["Moon turned"] = () => (int)(moon.eulerAngles.y / 10) * 10 + " degrees",
+            ["Moon turned"] = () => (int)(moon.eulerAngles.y / 45) * 45 + " degrees",
         };
         foreach (string rock in new[] { "Rock1", "Rock2", "Crater" })
         {

@@ -135,7 +135,8 @@ namespace UnityEngine
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (ReferenceEquals(ra, rb) && ra is not null || a.gameObject == b.gameObject) continue;
                     if (trigger ? ra is null && rb is null : (ra is null || ra.isKinematic) && (rb is null || rb.isKinematic)) continue;
-                    if (Vector3.Distance(a.WorldCenter, b.WorldCenter) > a.Radius + b.Radius + 0.01f) continue;
+                    // A collider that an earlier message of this step disabled gets no more.
+                    if (!a.enabled || !b.enabled || Vector3.Distance(a.WorldCenter, b.WorldCenter) > a.Radius + b.Radius + 0.01f) continue;
                     touching.Add((a, b));
                     bool fresh = !contacts.Contains((a, b));
                     if (trigger)
