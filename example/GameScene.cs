@@ -141,8 +141,8 @@ public static class GameScene
         Engine.MakePrefab(projectile);
         Engine.MakePrefab(crew1);
         Engine.MakePrefab(crew2);
-        GameObject rig = Make("CameraRig", player.transform, Vector3.zero);
-        GameObject camera = Make("Camera", Make("Pivot", rig.transform, new Vector3(0, 1.25f, 0)).transform, new Vector3(0, 3, -6));
+        // The body carries the camera's yaw, the pivot its pitch; a death hands the pivot on to the next body.
+        GameObject camera = Make("Camera", Make("Pivot", player.transform, new Vector3(0, 1.25f, 0)).transform, new Vector3(0, 3, -6));
         Add<AudioSource>(camera);
         Add<CameraScript>(camera);
 
