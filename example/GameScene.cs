@@ -179,7 +179,11 @@ public static class GameScene
         Mesh rock = new Mesh { name = "Rock", colors = new[] { grey, grey, brown, moss } };
         ColorScheme scheme = new ColorScheme { name = "RockScheme", MeshToAnalyze = rock };
         scheme.AnalyzeMesh();
-        foreach (ColorSchemeItem item in scheme.MeshColors) item.RandomColors = new[] { item.Basecolor, item.Basecolor * 0.5f, new Color(item.Basecolor.b, item.Basecolor.r, item.Basecolor.g) };
+        foreach (ColorSchemeItem item in scheme.MeshColors)
+        {
+            Color c = item.Basecolor;
+            item.RandomColors = new[] { c, new Color(c.r / 2, c.g / 2, c.b / 2), new Color(c.r, c.g / 2, c.b) };
+        }
         for (int i = 1; i <= 2; i++)
         {
             GameObject r = Place("Rock" + i, -10 * i, "Untagged", 6);
