@@ -51,7 +51,6 @@ public static class GameScene
         planet.layer = GroundLayer;
         Add<SphereCollider>(planet, c => c.radius = PlanetRadius);
 
-        // The HUD comes first: the scripts' Awake calls find each other through their instances.
         Transform hud = Add<Canvas>(Make("HUD", null, Vector3.zero)).transform;
         Add<Questlog>(Label("QuestLog", hud).gameObject);
         Text score = Label("Score", hud);
