@@ -48,7 +48,7 @@ public abstract class SceneTest
         Game.Load();
         try
         {
-            foreach (string step in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "../../../../example", file))) Game.Play(step);
+            Game.Play(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "../../../../example", file)));
         }
         finally
         {

@@ -109,20 +109,20 @@ namespace UnityEngine
                 rb.transform.position = p;
             }
             List<Collider> all = Colliders();
+            List<Collider> statics = all.Where(s => !s.isTrigger && s.Body == null).ToList();
             foreach (Collider c in all.Where(c => !c.isTrigger && c.Body != null && !c.Body.isKinematic))
             {
-                foreach (Collider s in all.Where(s => !s.isTrigger && s.Body == null))
+                Rigidbody rb = c.Body;
+                foreach (Collider s in statics)
                 {
                     Vector3 d = c.WorldCenter - s.WorldCenter;
                     float depth = c.Radius + s.Radius - d.magnitude;
                     if (depth <= 0) continue;
                     Vector3 n = d.normalized;
-                    Rigidbody rb = c.Body;
                     rb.transform.position += n * depth;
-                    float into = Vector3.Dot(rb.velocity, n);
-                    if (into < 0) rb.velocity -= n * into;
-                    // Friction: sliding along what it stands on slows down.
-                    rb.velocity = n * Vector3.Dot(rb.velocity, n) + (rb.velocity - n * Vector3.Dot(rb.velocity, n)) * 0.8f;
+                    // It loses its speed into the collider, and friction slows its sliding along it.
+                    float along = Vector3.Dot(rb.velocity, n);
+                    rb.velocity = n * Math.Max(along, 0) + (rb.velocity - n * along) * 0.8f;
                 }
             }
             HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
