@@ -4,6 +4,9 @@ public class DesaturateAndDarkSpots : MonoBehaviour {
 
     public void Start()
     {
+        // A skinned renderer gets its own copy of the shared mesh asset before it is darkened.
+        if (GetComponent<MeshFilter>() == null && GetComponent<SkinnedMeshRenderer>() != null)
+            GetComponent<SkinnedMeshRenderer>().sharedMesh = Instantiate(GetComponent<SkinnedMeshRenderer>().sharedMesh);
         // Two passes compound, so every color ends at 0.81 of itself before random spots.
         DoDarkSpots();
         DoDarkSpots();
@@ -15,9 +18,8 @@ public class DesaturateAndDarkSpots : MonoBehaviour {
 
         if (GetComponent<MeshFilter>() != null)
         {
-            // MeshFilter.mesh edits this object's own mesh copy, but sharedMesh edits the asset
-            // every user shares. Meshes without vertex colors give an empty array and nothing
-            // changes.
+            // MeshFilter.mesh edits this object's own mesh copy, as sharedMesh does after Start's
+            // copy. Meshes without vertex colors give an empty array and nothing changes.
             vertexColors = GetComponent<MeshFilter>().mesh.colors;
         }
         else if(GetComponent<SkinnedMeshRenderer>() != null)

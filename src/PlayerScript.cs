@@ -73,7 +73,7 @@ public class PlayerScript : MonoBehaviour
         DamagedIndicator.instance.TakenDamage();
         GetComponent<AudioSource>().pitch = Random.Range(1.0f, 1.1f);
         GetComponent<AudioSource>().PlayOneShot(hits[Random.Range(0, hits.Length)]);
-        if (Health <= 0)
+        if (Health <= 0 && !deducted)
         {
             // Deaths is counted before the score multiplier below reads it.
             PlayerPrefs.SetInt("Deaths", PlayerPrefs.GetInt("Deaths") +1);
@@ -124,7 +124,7 @@ public class PlayerScript : MonoBehaviour
                 Beacon.GetComponent<Rigidbody>().isKinematic = false;
                 Beacon.GetComponent<BoxCollider>().enabled = true;
             }
-            // deducted guards against a second hit in the same frame taking another life.
+            // deducted guards against a second hit in the same frame running this death again.
             if (!deducted)
             {
                 ScoreManager.instance.LivesMult--;
@@ -302,6 +302,7 @@ public class PlayerScript : MonoBehaviour
         if(col.collider.tag == "Finish" && Beacon != null && !BeaconGIVEN)
         {
             Beacon.transform.parent = col.collider.transform;
+            Beacon = null;
             ScoreManager.instance.BeaconsGotten++;
             ScoreManager.instance.Score += 1000;
             BeaconGIVEN = true;

@@ -40,11 +40,16 @@ public class RuntimeColorSchemeRandomizer : MonoBehaviour {
                 col.a = 1.0f;
                 if (col == cols[i]) {
                     cols[i] = ColorScheme.MeshColors[j].ChosenColor;
+                    break;
                 }
             }
         }
         if (GetComponentInChildren<MeshFilter>() != null)
             GetComponentInChildren<MeshFilter>().mesh.colors = cols;
-        else if (GetComponentInChildren<SkinnedMeshRenderer>() != null) GetComponentInChildren<SkinnedMeshRenderer>().sharedMesh.colors = cols;
+        else if (GetComponentInChildren<SkinnedMeshRenderer>() != null) {
+            // The renderer gets its own copy, so the shared mesh asset keeps its base colours.
+            GetComponentInChildren<SkinnedMeshRenderer>().sharedMesh = Instantiate(GetComponentInChildren<SkinnedMeshRenderer>().sharedMesh);
+            GetComponentInChildren<SkinnedMeshRenderer>().sharedMesh.colors = cols;
+        }
     }
 }

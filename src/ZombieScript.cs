@@ -73,9 +73,9 @@ public class ZombieScript : MonoBehaviour {
             ScoreManager.instance.Score += 50;
             Destroy(gameObject);
             if (Use2 == 1)
-                source.PlayOneShot(DeathClips2[Random.Range(0, DeathClips2.Length)]);
+                AudioSource.PlayClipAtPoint(DeathClips2[Random.Range(0, DeathClips2.Length)], transform.position);
             else
-                source.PlayOneShot(DeathClips1[Random.Range(0, DeathClips1.Length)]);
+                AudioSource.PlayClipAtPoint(DeathClips1[Random.Range(0, DeathClips1.Length)], transform.position);
 
         }
         else {

@@ -86,8 +86,8 @@ public class JobTests : SceneTest
         Game.Play("170 Vertical=-1");
         Assert.Equal(1000, ScoreManager.instance.Score);
         Assert.Equal("QuestLog\n--------\nBeacons: 1/5", Questlog.instance.txt.text);
-        Assert.True(Until(() => Player.Beacon == null, 300));
-        Assert.Equal(4, IndicatorScript.instance.Indicators.Count);
+        Assert.Null(Player.Beacon);
+        Assert.True(Until(() => IndicatorScript.instance.Indicators.Count == 4, 60));
         Assert.True(Until(() => Line == "Nice! Only 4 beacons left! Keep going!", 200));
     }
 
@@ -115,6 +115,12 @@ public class JobTests : SceneTest
         Assert.Equal(new[] { true, true, false, false }, HealthUI.instance.TotalHearts.Select(h => h.activeSelf));
         Assert.Equal("Engineer", Find<Image>("Portrait").sprite.name);
         Assert.True(Played(DialogController.instance, "voice-he-died"));
+        PlayerScript second = Player;
+        second.TakeDamage(second.Health);
+        second.TakeDamage(1);
+        Game.Play("1");
+        Assert.Equal(2, PlayerPrefs.GetInt("Deaths"));
+        Assert.Single(Object.FindObjectsOfType<PlayerScript>());
     }
 
     [Fact]
@@ -216,6 +222,20 @@ public class JobTests : SceneTest
             float scale = crater[i].g / before[i % 2].g;
             Assert.Contains(new[] { 0.81f, 0.405f, 0.2025f }, s => Math.Abs(s - scale) < 0.001f);
             Assert.Equal(scale, crater[i].a, 3);
+        }
+        Mesh shared = new Mesh { colors = new[] { scheme.MeshColors[0].Basecolor } };
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject body = new GameObject("Body");
+            body.SetActive(false);
+            SkinnedMeshRenderer skin = body.AddComponent<SkinnedMeshRenderer>();
+            skin.sharedMesh = shared;
+            if (i < 2) body.AddComponent<RuntimeColorSchemeRandomizer>().ColorScheme = scheme;
+            else body.AddComponent<DesaturateAndDarkSpots>();
+            body.SetActive(true);
+            Game.Play("1");
+            Assert.Equal(scheme.MeshColors[0].Basecolor, shared.colors[0]);
+            Assert.NotSame(shared, skin.sharedMesh);
         }
     }
 

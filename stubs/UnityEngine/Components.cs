@@ -32,6 +32,15 @@ namespace UnityEngine
             played.Add(clip);
             Playing?.Invoke(this, clip);
         }
+
+        // Plays on a new object at the point, which nothing keeps once the clip is heard.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            GameObject go = new GameObject("One shot audio");
+            go.transform.position = position;
+            go.AddComponent<AudioSource>().PlayOneShot(clip);
+            Destroy(go);
+        }
     }
 
     public class AudioListener : Behaviour { }

@@ -20,7 +20,8 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Clone((GameObject)(Object)original, null);
+        public static T Instantiate<T>(T original) where T : Object =>
+            original is Mesh mesh ? (T)(Object)new Mesh { name = mesh.name + "(Clone)", colors = mesh.colors } : (T)(Object)Engine.Clone((GameObject)(Object)original, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone((GameObject)original, (position, rotation));
         public static void Destroy(Object obj, float t = 0) => Engine.destroys.Add((obj, Engine.now + t));
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).keep = true;
