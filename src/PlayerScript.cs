@@ -125,11 +125,8 @@ public class PlayerScript : MonoBehaviour
                 Beacon.GetComponent<BoxCollider>().enabled = true;
             }
             // deducted guards against a second hit in the same frame running this death again.
-            if (!deducted)
-            {
-                ScoreManager.instance.LivesMult--;
-                deducted = true;
-            }
+            ScoreManager.instance.LivesMult--;
+            deducted = true;
             // Removes only this script, leaving the dead body and its animator in the scene.
             Destroy(this);
         }
