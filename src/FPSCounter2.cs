@@ -36,8 +36,7 @@ public class FPSCounter2 : MonoBehaviour {
 		{
 			float fps = accum/frames;
 			
-			string format = System.String.Format("{0:F2} FPS " + Screen.width + "x" + Screen.height,fps);
-			TextComp.text = format;
+			TextComp.text = System.String.Format("{0:F2} FPS " + Screen.width + "x" + Screen.height,fps);
 			
 			if(fps < 10)
 				TextComp.color = Color.red;

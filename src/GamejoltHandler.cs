@@ -39,13 +39,12 @@ public class GamejoltHandler : MonoBehaviour
 
     public void PostScore(int score)
     {
-        int scoreValue = score;
         string scoreText = score + " Points!"; //I belive this is shown to the user
         int tableID = 0;
         // Keys never set read as 0 from PlayerPrefs.
         string extraData = "Spawned " + PlayerPrefs.GetInt("SpawnedZombies") + " Zombies and killed " + PlayerPrefs.GetInt("Kills") + " Zombies";  //Some extra information for the player (not always shown)
         // The result is only logged; a failed post is not retried.
-        GameJolt.API.Scores.Add(scoreValue, scoreText, tableID, extraData, delegate (bool success) {
+        GameJolt.API.Scores.Add(score, scoreText, tableID, extraData, delegate (bool success) {
             Debug.Log(string.Format("Score Add {0}.", success ? "Successful" : "Failed"));
         });
     }

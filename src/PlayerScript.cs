@@ -157,8 +157,7 @@ public class PlayerScript : MonoBehaviour
         }
         else if (CameraScript.instance.ExtraZoomed)
         {
-            Vector3 pls = new Vector3(CameraScript.instance.transform.parent.forward.x, CameraScript.instance.transform.parent.forward.y, CameraScript.instance.transform.parent.forward.z);
-            graphics.transform.rotation = Quaternion.Slerp(graphics.transform.rotation, Quaternion.LookRotation(pls, transform.up), 0.25f);
+            graphics.transform.rotation = Quaternion.Slerp(graphics.transform.rotation, Quaternion.LookRotation(CameraScript.instance.transform.parent.forward, transform.up), 0.25f);
         }
         else
         {
