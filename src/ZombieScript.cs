@@ -44,7 +44,7 @@ public class ZombieScript : MonoBehaviour {
     void Awake() {
         Startpos = transform.position;
         source = GetComponent<AudioSource>();
-        PlanetScript = GetComponent<SphereGravity>() != null;
+        HasSphereGravity = GetComponent<SphereGravity>() != null;
     }
 	void Start () {
         // Integer Random.Range excludes the max, so this yields only 0 or 1.
@@ -205,7 +205,7 @@ public class ZombieScript : MonoBehaviour {
         }
     }
     Vector3 lastpos;
-    bool PlanetScript;
+    bool HasSphereGravity;
     void OnCollisionEnter(Collision col) {
         if (col.collider.tag == "Player")
             anim.SetTrigger("Hit");
