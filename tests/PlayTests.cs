@@ -4,9 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One test for each of the game's jobs, played on the example's scene.
+/// One test for each thing the game offers a player, played on the example's scene.
 /// </summary>
-public class JobTests : SceneTest
+public class PlayTests : SceneTest
 {
     [Fact]
     public void WalkAndJump()
